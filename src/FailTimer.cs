@@ -33,7 +33,7 @@ public class FailTimer : MonoBehaviour
 	        string minutes = ((int) timer/60).ToString();
 	        string seconds =  ((int)timer).ToString();
 	        //If current timer - parseInt(minutes)*60 is lower than 10, if you wish-> you can add 0
-	        if (timer-(int.Parse((string)(minutes)))*60 <= 10)
+	        if (timer-(int.Parse((string)(minutes)))*60 < 10)
 	            seconds ="0"+ ((int) (timer-(int.Parse((string)(minutes))) *60)).ToString();
 	        else
 	            seconds = ((int)(timer-(int.Parse((string) (minutes))) *60)).ToString();

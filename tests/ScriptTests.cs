@@ -67,6 +67,12 @@ public class ScriptTests
         timer.isFinishedLevel = true;
         timer.Update();
         Assert.Equal(125.7f, timer.timer, 3);
+        timer.timer = 70;
+        timer.Update();
+        Assert.Equal("1 : 10", timer.displayText.text);
+        timer.timer = 69.5f;
+        timer.Update();
+        Assert.Equal("1 : 09", timer.displayText.text);
     }
 
     [Fact]
