@@ -13,7 +13,7 @@ public class CanvasRenderSetter : MonoBehaviour
         if (level == 1)
         {
             Canvas canvas = (Canvas)GetComponent("Canvas");
-            canvas.renderMode = RenderMode.ScreenSpaceOverlay; 
+            canvas.renderMode = renderMode;
         }
     }
 }

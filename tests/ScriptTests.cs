@@ -146,20 +146,21 @@ public class ScriptTests
     }
 
     [Fact]
-    public void LevelOneMovesTheCarToTheStartAndOverlaysTheCanvas()
+    public void LevelOneMovesTheCarToTheStartAndSetsTheCanvasMode()
     {
         GameObject car = Tagged("TheCar");
         TeleportOnLevelLoaded start = Tagged<TeleportOnLevelLoaded>("Start");
         start.Destination = start.transform;
         start.transform.position = new Vector3(5, 0, 20);
-        Canvas canvas = Tagged<Canvas>("canvas");
-        canvas.renderMode = RenderMode.ScreenSpaceCamera;
+        CanvasRenderSetter setter = Tagged<CanvasRenderSetter>("canvas");
+        Canvas canvas = setter.gameObject.AddComponent<Canvas>();
+        setter.renderMode = RenderMode.ScreenSpaceCamera;
         foreach (int level in new[] { 0, 1 })
         {
             start.OnLevelWasLoaded(level);
-            canvas.gameObject.AddComponent<CanvasRenderSetter>().OnLevelWasLoaded(level);
+            setter.OnLevelWasLoaded(level);
             Assert.Equal(level * 20, car.transform.position.z);
-            Assert.Equal((RenderMode)(1 - level), canvas.renderMode);
+            Assert.Equal((RenderMode)level, canvas.renderMode);
         }
     }
 
