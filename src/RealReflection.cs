@@ -94,7 +94,8 @@ public class RealReflection : MonoBehaviour
 
     public virtual void OnDisable()
     {
-        DestroyImmediate(cam);
+        if (cam)
+            DestroyImmediate(cam.gameObject);
         DestroyImmediate(rtex);
     }
 }

@@ -17,7 +17,7 @@ public class Object
     public HideFlags hideFlags;
     internal bool destroyed, kept;
 
-    public static implicit operator bool(Object o) => (object)o != null && !o.destroyed;
+    public static implicit operator bool(Object o) => (object)o != null && !o.destroyed && (o as Component)?.gameObject.destroyed != true;
 
     public static void Destroy(Object o)
     {
