@@ -33,12 +33,12 @@ public class FailTimer : MonoBehaviour
 	        string minutes = ((int) timer/60).ToString();
 	        string seconds =  ((int)timer).ToString();
 	        //If current timer - parseInt(minutes)*60 is lower than 10, if you wish-> you can add 0
-	        if (timer-(int.Parse((string)(minutes)))*60 < 10)
-	            seconds ="0"+ ((int) (timer-(int.Parse((string)(minutes))) *60)).ToString();
+	        if (timer-int.Parse(minutes)*60 < 10)
+	            seconds ="0"+ ((int) (timer-int.Parse(minutes) *60)).ToString();
 	        else
-	            seconds = ((int)(timer-(int.Parse((string) (minutes))) *60)).ToString();
+	            seconds = ((int)(timer-int.Parse(minutes) *60)).ToString();
 
-	        displayText.text = (""+ minutes+ " : "+ seconds);
+	        displayText.text = minutes + " : " + seconds;
 	    }
 	    else
 	    {
@@ -63,9 +63,9 @@ public class FailTimer : MonoBehaviour
     {
         YouFailed.SetActive(true);
         // The canvas is optional here; the null check skips hiding it if no object has that tag.
-        var x = GameObject.FindWithTag("canvas");
-        if (x != null)
-            x.SetActive(false);
+        var canvas = GameObject.FindWithTag("canvas");
+        if (canvas != null)
+            canvas.SetActive(false);
         FinalCheckPoint.SetActive(false);
     }
 }
