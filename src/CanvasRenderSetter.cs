@@ -12,8 +12,7 @@ public class CanvasRenderSetter : MonoBehaviour
     {
         if (level == 1)
         {
-            Canvas canvas = (Canvas)GetComponent("Canvas");
-            canvas.renderMode = renderMode;
+            GetComponent<Canvas>().renderMode = renderMode;
         }
     }
 }

@@ -85,7 +85,6 @@ public class Component : Object
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-    public Component GetComponent(string type) => gameObject.components.Find(c => c.GetType().Name == type);
 }
 
 public class Behaviour : Component
