@@ -19,7 +19,6 @@ public class FinishCheckPoint : MonoBehaviour
     public virtual void Finished()
     {
         BackToMenu.SetActive(true);
-        var x = GameObject.FindWithTag("canvas");
-        x.SetActive(false);
+        GameObject.FindWithTag("canvas").SetActive(false);
     }
 }

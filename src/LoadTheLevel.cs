@@ -8,10 +8,8 @@ public class LoadTheLevel : MonoBehaviour
     /// </summary>
     public virtual void LoadLevel()
     {
-        var x = GameObject.FindWithTag("Thingys");
-        Destroy(x);
-        var y = GameObject.FindWithTag("canvas");
-        Destroy(y);
+        Destroy(GameObject.FindWithTag("Thingys"));
+        Destroy(GameObject.FindWithTag("canvas"));
         Application.LoadLevel("Menu");
     }
 }

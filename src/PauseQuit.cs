@@ -7,10 +7,8 @@ public class PauseQuit : MonoBehaviour
     {
         // Restores normal time first, otherwise the menu scene would load still paused.
         Time.timeScale = 1;
-        var x = GameObject.FindWithTag("Thingys");
-        Destroy(x);
-        var y = GameObject.FindWithTag("canvas");
-        Destroy(y);
+        Destroy(GameObject.FindWithTag("Thingys"));
+        Destroy(GameObject.FindWithTag("canvas"));
         Application.LoadLevel("Menu");
     }
 }

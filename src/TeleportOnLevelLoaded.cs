@@ -13,8 +13,7 @@ public class TeleportOnLevelLoaded : MonoBehaviour
     {
         if (level == 1)
         {
-            var Car  = GameObject.FindWithTag("TheCar");
-            Car.transform.position = Destination.transform.position;
+            GameObject.FindWithTag("TheCar").transform.position = Destination.position;
         }
     }
 }
