@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class DemoSceneBootstrap : MonoBehaviour
 {
-    //(w_a.k.a. The Dont Destroys)
+    //(a.k.a. The Dont Destroys)
     public GameObject CarCamera;
     public GameObject TheCars;
     public GameObject canvas;
