@@ -84,7 +84,6 @@ public class Component : Object
     public Transform transform => gameObject.transform;
 
     public T GetComponent<T>() => gameObject.GetComponent<T>();
-
 }
 
 public class Behaviour : Component
